@@ -9,7 +9,6 @@ using System.Reflection;
 
 namespace BepInEx
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin : Attribute
     {
         public BepInPlugin(string GUID, string Name, string Version)
@@ -22,7 +21,6 @@ namespace BepInEx
         public string Name { get; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class BepInDependency : Attribute
     {
         public enum DependencyFlags { HardDependency = 1 }
@@ -70,10 +68,8 @@ namespace BepInEx.Configuration
         public T Value { get; internal set; }
     }
 
-    /// <summary>
-    /// Text settings: "[Section]" headers, "## description" comments and "Key = Value" lines. Saved
-    /// values are read when the file is opened; every bind writes the file again with all bound entries.
-    /// </summary>
+    // "[Section]" headers, "## description" comments and "Key = Value" lines; saved values are read
+    // when the file is opened, and every bind writes it again with all bound entries.
     public class ConfigFile
     {
         readonly string path;
