@@ -13,10 +13,8 @@ public class BodyReplacementBoykisser : BodyReplacementBase
         string asset = "Boykisser";
 
         // We can't have these as part of the base class since the reference to our asset bundle would be different per mod.
-        var MainAssetBundle = Assets.MainAssetBundle;
-
         // Needs a prefab named exactly "Boykisser" in the bundle.
-        GameObject model = MainAssetBundle.LoadAsset<GameObject>(asset);
+        GameObject model = Assets.MainAssetBundle.LoadAsset<GameObject>(asset);
 
         if (model == null)
         {
